@@ -13,15 +13,14 @@ public class HudController : MonoBehaviour {
 	
 	}
 	
-	/// <summary>
-	/// Both hud handlers have empty bodies, so calling them changes nothing.
-	/// </summary>
 	public void hide_hund()
 	{
+		JoyStick.SetActive(false);
 	}
 	
 	public void show_hud()
 	{
+		JoyStick.SetActive(true);
 	}
 
 

@@ -186,7 +186,7 @@ public class UIController : MonoBehaviour
                         admobInter.showInterstitial();
                     }
                     
-                    if (PlayerPrefs.GetInt("Levelup") == 6)
+                    if (PlayerPrefs.GetInt("Levelup") == 5)
                     {
 
                         Application.LoadLevel(0);
