@@ -35,18 +35,20 @@ public static class Scenes
         var ui = UI();
         var panel = Add<LevelComplete>("LevelPanel");
         var loading = Object("Loading", null, false);
-        var levels = new[] { panel }.Concat(Enumerable.Range(1, 6).Select(number =>
-        {
-            var button = Add<Button>(number.ToString(), panel.gameObject);
-            var level = button.gameObject.AddComponent<LevelComplete>();
-            button.onClick += () => level.BtnControl(number - 1);
-            return level;
-        }));
-        foreach (var level in levels.ToList())
+        void Wire(LevelComplete level)
         {
             level.btnSound = ui.btnSound;
             level.levelPanel = panel.gameObject;
             level.loadingPanel = loading;
+        }
+        Wire(panel);
+        for (int number = 1; number <= 6; number++)
+        {
+            var button = Add<Button>(number.ToString(), panel.gameObject);
+            var level = button.gameObject.AddComponent<LevelComplete>();
+            Wire(level);
+            int stage = number - 1;
+            button.onClick += () => level.BtnControl(stage);
         }
         Add<Button>("Back", panel.gameObject).onClick += () => panel.BtnBack("back");
         Ads();
@@ -93,8 +95,7 @@ public static class Scenes
             hud.gameObject, Menu(ui, "PauseMenu", "Resume", "Retry", "Main"), Menu(ui, "GameOver", "Retry", "Main"),
             Menu(ui, "LevelUp", "Next", "Main", "Retrys"),
         };
-        Ads();
-        manager.admobInter = GameObject.Find("AdmobVNTISInterstitialObject").GetComponent<AdmobVNTIS_Interstitial>();
+        manager.admobInter = Ads();
     }
 
     static GameObject Object(string name, GameObject parent = null, bool active = true, Vector3 position = default)
@@ -131,9 +132,9 @@ public static class Scenes
         return menu;
     }
 
-    static void Ads()
+    static AdmobVNTIS_Interstitial Ads()
     {
         Add<AdmobVNTIS>("AdmobVNTISObject");
-        Add<AdmobVNTIS_Interstitial>("AdmobVNTISInterstitialObject");
+        return Add<AdmobVNTIS_Interstitial>("AdmobVNTISInterstitialObject");
     }
 }

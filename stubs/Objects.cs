@@ -16,16 +16,15 @@ namespace UnityEngine
 
         public static implicit operator bool(Object o) => (object)o != null && !o.destroyed;
 
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
+        public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation)
         {
-            var source = original as GameObject ?? (original as Component).gameObject;
-            var copy = new GameObject(source.name + "(Clone)");
-            foreach (var c in source.components.Where(c => !(c is Transform)))
+            var copy = new GameObject(original.name + "(Clone)");
+            foreach (var c in original.components.Where(c => !(c is Transform)))
                 copy.components.Add(c.CopyTo(copy));
             copy.transform.position = position;
             copy.transform.rotation = rotation;
-            copy.transform.localScale = source.transform.localScale;
-            return copy as T ?? copy.GetComponent<T>();
+            copy.transform.localScale = original.transform.localScale;
+            return copy;
         }
 
         public static void Destroy(Object obj)
@@ -95,7 +94,7 @@ namespace UnityEngine
 
         internal void Remove()
         {
-            foreach (Transform child in transform.children.ToList()) child.gameObject.Remove();
+            foreach (Transform child in transform) child.gameObject.Remove();
             destroyed = true;
             components.ForEach(c => c.destroyed = true);
             Engine.objects.Remove(this);
