@@ -52,11 +52,13 @@ public class GameTests
         var output = Play(0, "click Rate", "click Music", "click Sound");
         Assert.DoesNotContain("Click: Play", output);
         Assert.Contains("Musix: Play", output);
+        Assert.Equal(1, PlayerPrefs.GetInt("music"));
         output = Run("click Rate", "click Music");
         Assert.Contains("Click: Play", output);
         Assert.Contains("Musix: Pause", output);
         Assert.Equal(0, PlayerPrefs.GetInt("music"));
-        Assert.Equal(1, PlayerPrefs.GetInt("sound"));
+        Assert.DoesNotContain("Click: Play", Run("click Sound", "click Rate"));
+        Run("click Sound");
 
         Assert.Contains("Musix: Stop", Play(1));
         PlayerPrefs.SetInt("music", 1);
@@ -78,7 +80,8 @@ public class GameTests
         Play(0, "click Play");
         Assert.Equal(2, PlayerPrefs.GetInt("Level"));
         Assert.True(Find<Button>("1").interactable);
-        Assert.False(Find<Button>("2").interactable);
+        Run("click 2");
+        Assert.Equal(1, Application.loadedLevel);
 
         Play(3, "send GameManager EnemyCount 9");
         Assert.Equal(3, PlayerPrefs.GetInt("Level"));
@@ -200,6 +203,17 @@ public class GameTests
         Assert.NotNull(Find("GameOver"));
         Assert.Equal(0, Time.timeScale);
         Assert.DoesNotContain("Interstitial shown", Run("send GameManager CalculatePlayerHealth 1", "wait 2"));
+    }
+
+    [Fact]
+    public void AFrozenGameHoldsTheWaveAndMenuTimers()
+    {
+        Play(3, "send GameManager EnemyCount 3", "send GameManager CalculatePlayerHealth 201", "click Pause", "wait 5");
+        Assert.Null(Find("Wave1"));
+        Assert.Null(Find("GameOver"));
+        Run("click Resume", "wait 2");
+        Assert.NotNull(Find("GameOver"));
+        Assert.Null(Find("Wave1"));
     }
 
     [Fact]
