@@ -27,14 +27,10 @@ namespace UnityEngine
             return copy;
         }
 
-        public static void Destroy(Object obj)
+        public static void Destroy(GameObject obj)
         {
-            if (obj is GameObject go)
-            {
-                go.transform.parent = null;
-                go.Remove();
-            }
-            else obj.destroyed = true;
+            obj.transform.parent = null;
+            obj.Remove();
         }
     }
 
