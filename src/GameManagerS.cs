@@ -30,11 +30,11 @@ public class GameManagerS : MonoBehaviour
 	  if(PlayerPrefs.GetInt("Level") == 0)
       {
        PlayerPrefs.SetInt("Level", 2);
+      }
        if(GameObject.Find("AdmobVNTISInterstitialObject") != null)
        {
          admobInter = GameObject.Find("AdmobVNTISInterstitialObject").GetComponent<AdmobVNTIS_Interstitial>();
        }
-      }
     }
     void Update()
     {
@@ -53,9 +53,9 @@ public class GameManagerS : MonoBehaviour
 		health -= hp;
         PlayerHealth.value  = health;
 		Debug.Log(health);
-        // Checking for an active GameOver object stops later hits from restarting the sequence
-        // once that menu shows.
-        if(health < 0 && !GameObject.Find("GameOver"))
+        // Only the hit that takes health below zero starts the sequence (health + hp is the health
+        // before it), and an active GameOver object stops it once that menu shows.
+        if(health < 0 && health + hp >= 0 && !GameObject.Find("GameOver"))
         {
             StartCoroutine(GameOver());
             if (admobInter != null)
@@ -93,7 +93,7 @@ public class GameManagerS : MonoBehaviour
         
         Debug.Log("EnemyCounter == " + EnemyCounter);
         // Kill thresholds per Levelup: waves advance every 3, 4, 5, 5, 6, 6 kills, and the level
-        // completes at 9, 12, 14, 15, 18, 18. Other Levelup values never advance.
+        // completes at 9, 12, 15, 15, 18, 18. Other Levelup values never advance.
         if (PlayerPrefs.GetInt("Levelup") == 0)
         {
             if (EnemyCounter == 3)
@@ -154,7 +154,7 @@ public class GameManagerS : MonoBehaviour
             {
                 GameObject.Find("WaveManager").GetComponent<WaveManager>().SendMessage("nextWave");
             }
-            else if (EnemyCounter == 14)
+            else if (EnemyCounter == 15)
             {
                 EnemyCounter = 0;
                 PlayerPrefSet();
@@ -305,7 +305,7 @@ public class GameManagerS : MonoBehaviour
 
       else if (PlayerPrefs.GetInt("Levelup") == 4)
       {
-          target_enemy = 16;
+          target_enemy = 18;
 	          EnemyHealth.maxValue = target_enemy; 
 	          EnemyHealth.value = target_enemy;
           player.transform.position = new Vector3(PlayerPoints[4].transform.position.x, PlayerPoints[4].transform.position.y, PlayerPoints[4].transform.position.z);

@@ -129,12 +129,10 @@ public class UIController : MonoBehaviour
                     if (PlayerPrefs.GetInt("sound") == 1)
                     {
                         btnSound.Play();
-                        
-                        if (admobInter != null)
-                        {
-                            admobInter.showInterstitial();
-                        }
-
+                    }
+                    if (admobInter != null)
+                    {
+                        admobInter.showInterstitial();
                     }
                     Time.timeScale = 1;
                     GameObject.Find("GameManager").SendMessage("UnLoadMenu", 1);

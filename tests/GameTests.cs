@@ -112,7 +112,7 @@ public class GameTests
     [InlineData(1, 9, 12)]
     [InlineData(2, 6, 15)]
     [InlineData(3, 7, 15)]
-    [InlineData(4, 8, 16)]
+    [InlineData(4, 8, 18)]
     [InlineData(5, 8, 18)]
     public void StageHandsOverControlAfterItsIntro(int stage, int intro, float target)
     {
@@ -165,7 +165,7 @@ public class GameTests
     [Theory]
     [InlineData(0, 3, 9)]
     [InlineData(1, 4, 12)]
-    [InlineData(2, 5, 14)]
+    [InlineData(2, 5, 15)]
     [InlineData(3, 5, 15)]
     [InlineData(4, 6, 18)]
     [InlineData(5, 6, 18)]
