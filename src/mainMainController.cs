@@ -11,7 +11,7 @@ public class mainMainController : MonoBehaviour {
 	
 	void PlayButton ()
 	{
-		Loaderr ();
+		ShowLoader ();
 		menuPannel.SetActive (false);
 		selectionPannel.SetActive (true);
 	
@@ -24,7 +24,7 @@ public class mainMainController : MonoBehaviour {
 		Application.OpenURL("https://play.google.com/store/apps/developer?id=Example+Games");
 
 	}
-	void Loaderr()
+	void ShowLoader()
 	{
 		// Style is set before the indicator starts, since starting uses the current style.
 		Handheld.SetActivityIndicatorStyle(AndroidActivityIndicatorStyle.Small);
