@@ -17,10 +17,10 @@ int wav_number;
 	public void nextWave()
 	{
 	           Waves[wav_number].SetActive(false);
-			   StartCoroutine(nextWayPoint());
+			   StartCoroutine(ShowNextWave());
 	}
 	
-	  IEnumerator nextWayPoint()
+	  IEnumerator ShowNextWave()
     {
         yield return new WaitForSeconds(4f);
 	
