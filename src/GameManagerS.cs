@@ -47,15 +47,15 @@ public class GameManagerS : MonoBehaviour
             }
         }
     }
-    public void CalculatePlayerHealth(float hp)
+    public void CalculatePlayerHealth(float damage)
     {
         
-		health -= hp;
+		health -= damage;
         PlayerHealth.value  = health;
 		Debug.Log(health);
-        // Only the hit that takes health below zero starts the sequence (health + hp is the health
-        // before it), and an active GameOver object stops it once that menu shows.
-        if(health < 0 && health + hp >= 0 && !GameObject.Find("GameOver"))
+        // Only the hit that takes health below zero starts the sequence (health + damage is the
+        // health before it), and an active GameOver object stops it once that menu shows.
+        if(health < 0 && health + damage >= 0 && !GameObject.Find("GameOver"))
         {
             StartCoroutine(GameOver());
             if (admobInter != null)
